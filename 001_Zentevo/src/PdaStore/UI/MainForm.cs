@@ -10,6 +10,7 @@ using Zentevo.WindowsCE.Forms;
 using Zentevo.WindowsMobile.Forms;
 
 using Zentevo.PdaStore.Commons;
+using InputPanel = Microsoft.WindowsCE.Forms.InputPanel;
 
 namespace Zentevo.PdaStore.UI
 {

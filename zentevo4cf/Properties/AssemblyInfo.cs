@@ -1,0 +1,5 @@
+using System.Reflection;
+
+[assembly: AssemblyTitle("zentevo4cf")]
+[assembly: AssemblyProduct("Zentevo PDA Tools")]
+[assembly: AssemblyVersion("1.0.7.76")]

@@ -1,0 +1,37 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Zentevo.WindowsCE
+{
+	/// <summary>
+	/// Opens a help page that ships beside the program with the desktop's viewer. The link is the
+	/// device's shortcut to the page, which the desktop does not use.
+	/// </summary>
+	public class Help
+	{
+		private readonly string _page;
+		private readonly string _link;
+
+		public Help(string page, string link)
+		{
+			_page = page;
+			_link = link;
+		}
+
+		public void Open()
+		{
+			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _page);
+			try
+			{
+				Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+			}
+			catch (Win32Exception e)
+			{
+				MessageBox.Show(string.Format("Cannot open '{0}': {1}", path, e.Message), "Help");
+			}
+		}
+	}
+}

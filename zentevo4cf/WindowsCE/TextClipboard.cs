@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+
+namespace Zentevo.WindowsCE
+{
+	public static class TextClipboard
+	{
+		public static void Put(string text)
+		{
+			if (string.IsNullOrEmpty(text))
+				Clipboard.Clear();
+			else
+				Clipboard.SetDataObject(text, true);
+		}
+
+		public static string Get()
+		{
+			IDataObject data = Clipboard.GetDataObject();
+			return data != null && data.GetDataPresent(DataFormats.Text) ? (string) data.GetData(DataFormats.Text) : string.Empty;
+		}
+
+		public static bool IsText()
+		{
+			IDataObject data = Clipboard.GetDataObject();
+			return data != null && data.GetDataPresent(DataFormats.Text);
+		}
+	}
+}
