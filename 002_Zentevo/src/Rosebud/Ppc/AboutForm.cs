@@ -5,7 +5,9 @@ using Microsoft.Win32;
 
 using Zentevo.Tools;
 using Zentevo.Tools.PDA;
-using Zentevo.Tools.PDA.Licensing;
+using Zentevo.Cryptography;
+using Zentevo.Windows.Forms;
+using Zentevo.WindowsCE;
 
 
 
@@ -23,7 +25,7 @@ namespace Zentevo.Rosebud.Ppc {
 			InitializeComponent();
 			// Must follow InitializeComponent, which creates InformationTextBox and fills it with
 			// the disclaimer.
-			LicenseBase.AddSystemInfo(InformationTextBox, "Rosebud 1.1-SP1-Pro");
+			InformationTextBox.Text += "\r\n\r\n" + LicenseBase.Current.GetSystemInformationFormatted("Rosebud 1.1-SP1-Pro", LicenseBase.Current.Id);
 			AddZentevoPdaToolsInfo();
 		}
 
@@ -33,7 +35,7 @@ namespace Zentevo.Rosebud.Ppc {
 			InformationTextBox.Text += "\r\n" + "\r\n"
 				+ "Libraries:" + "\r\n"
 				+ "  zentevo4cf.dll 1.0.7.76" + "\r\n"
-				+ "  " + new ZentevoPdaTools().GetProductInformation();
+				+ "  " + new LibraryInfo().ProductInformation;
 		}
 
 		void IDisposable.Dispose() {

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Zentevo.Rosebud.UI;
 
 namespace Zentevo.Rosebud.Ppc
 {
@@ -28,13 +29,13 @@ namespace Zentevo.Rosebud.Ppc
 		private System.Windows.Forms.MenuItem menuItemProfileEmpty;
 		private System.Windows.Forms.MainMenu mainMenu;
 		private System.Windows.Forms.Button ButtonExecute;
-		private Zentevo.Tools.InitializeTool _initializeTool;
+		private Zentevo.Windows.Forms.InitializeTool _initializeTool;
 
 		public MainForm()
 		{
 			// Initialize runs through InitializeTool; OnGotFocus reads its Completed flag so focus
 			// is only moved once the controls exist.
-			_initializeTool=new Zentevo.Tools.InitializeTool(new Zentevo.Tools.InitializeTool.InitalizeFunction(Initialize));
+			_initializeTool=new Zentevo.Windows.Forms.InitializeTool(new Zentevo.Windows.Forms.InitializeFunction(Initialize));
 		}
 
 		private void Initialize()
@@ -66,11 +67,10 @@ namespace Zentevo.Rosebud.Ppc
 			}
 
 			// Lizenzsystem durchlaufen
-			Zentevo.Tools.PDA.Licensing.LicenseCe license=
-				new Zentevo.Tools.PDA.Licensing.LicenseCe("Rosebud1x",true,this);
+			Zentevo.WindowsMobile.Cryptography.LicenseCe.Initialize("Rosebud1x",this);
 			// The licence is checked only after the profile login succeeded, so a user without a
 			// licence still passes the password prompt first.
-			if(!license.HasLicense)
+			if(!Zentevo.Cryptography.LicenseBase.Current.HasLicense)
 			{
 				MessageBox.Show("Keine Lizenz vorhanden um diese Anwendung auszuführen.",c_AppName);
 				Application.Exit();
@@ -91,12 +91,12 @@ namespace Zentevo.Rosebud.Ppc
 		{
 			try
 			{
-				_client=new Client.RosebudClient(this,CommandsListBox,profile);
+				_client=new Client.RosebudClient(this,null,CommandsListBox,profile);
 			
 				if(_client.PasswordNeeded)
 				{
 					LoginForm loginform=new LoginForm(_client.PasswordLength);
-					if(Zentevo.Tools.PDA.Dialog.Show(this,loginform)==DialogResult.OK)
+					if(Zentevo.WindowsCE.Forms.Dialog.Show(this,loginform)==DialogResult.OK)
 						_client.Password=loginform.Password;
 					else
 					{
@@ -424,13 +424,13 @@ namespace Zentevo.Rosebud.Ppc
 		private void menuItemTools_Popup(object sender, System.EventArgs e)
 		{
 			CheckTrialExpired();
-			menuItemSMSLog.Enabled=_client==null?false:_client.SMSLogEnabled;
+			menuItemSMSLog.Enabled=_client==null?false:_client.IsSmsLogEnabled;
 			menuItemProfileInfo.Enabled=_client!=null;
 		}
 
 		private void menuItemGPSCalc_Click(object sender, System.EventArgs e)
 		{
-			Zentevo.Tools.PDA.Dialog.Show(this,new GpsCalculatorForm());
+			Zentevo.WindowsCE.Forms.Dialog.Show(this,new GpsCalculatorForm());
 		}
 
 		private void menuItemSMSLog_Click(object sender, System.EventArgs e)
@@ -439,19 +439,19 @@ namespace Zentevo.Rosebud.Ppc
 				return;
 
 			EnableControls(false,null);
-			MessageBox.Show(_client.GetSMSLogInfo(),"SMSLog");
+			MessageBox.Show(_client.GetSmsLogInformation(),"SMSLog");
 			EnableControls(true,null);
 		}
 
 		private void menuItemProfileInfo_Click(object sender, System.EventArgs e)
 		{
 			if(_client!=null)
-				Zentevo.Tools.PDA.Dialog.Show(this,new ProfileInfoForm(_client));
+				Zentevo.WindowsCE.Forms.Dialog.Show(this,new ProfileInfoForm(_client));
 		}
 
 		private void menuItemAbout_Click(object sender, System.EventArgs e)
 		{
-			Zentevo.Tools.PDA.Dialog.Show(this,new AboutForm());
+			Zentevo.WindowsCE.Forms.Dialog.Show(this,new AboutForm());
 		}
 
 		private void CommandsListBox_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -461,7 +461,7 @@ namespace Zentevo.Rosebud.Ppc
 
 		private void menuItemHelpContents_Click(object sender, System.EventArgs e)
 		{
-			new Zentevo.Tools.PDA.Help("Rosebud.htm").Open();
+			new Zentevo.WindowsCE.Help("Rosebud.htm","Rosebud.lnk").Open();
 		}
 
 		private void menuItemFile_Popup(object sender, System.EventArgs e)

@@ -40,7 +40,7 @@ namespace Zentevo.Rosebud.Ppc
 		public ProfileInfoForm(RosebudClient client)
 		{
 			_client=client;
-			new Zentevo.Tools.InitializeTool(new Zentevo.Tools.InitializeTool.InitalizeFunction(Initialize));
+			new Zentevo.Windows.Forms.InitializeTool(new Zentevo.Windows.Forms.InitializeFunction(Initialize));
 		}
 
 		private void Initialize()
@@ -55,7 +55,7 @@ namespace Zentevo.Rosebud.Ppc
 			DeviceFileNameTextBox.Text=_client.GetFileName();
 			DeviceNameTextBox.Text=_client.ConfigurationName;
 			DeviceNumberTextBox.Text=_client.DeviceNumber;
-			Zentevo.Tools.UiItem.SelectItem(DeviceNumberTypeComboBox,_client.DeviceNumberType);
+			Zentevo.Windows.Forms.Item.SelectItem(DeviceNumberTypeComboBox,_client.DeviceNumberType);
 			// The stored password is loaded masked and read-only; the confirm box is the only
 			// field the user types into.
 			DevicePasswordTextBox.Text=_client.Password;

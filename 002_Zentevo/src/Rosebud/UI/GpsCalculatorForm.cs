@@ -2,8 +2,12 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zentevo.Windows.Forms;
-using Zentevo.Navigation;
-using Zentevo.Navigation.Gps;
+using Zentevo.Tools.PDA;
+using GpsConverter = Zentevo.Tools.GPS.GPSCalc;
+using GpsCoordinateType = Zentevo.Tools.GPS.GPSCoordinates.Type;
+using DegreesMinutesSeconds = Zentevo.Tools.GPS.A;
+using DegreesDecimalMinutes = Zentevo.Tools.GPS.B;
+using DecimalDegrees = Zentevo.Tools.GPS.C;
 
 
 namespace Zentevo.Rosebud.UI
@@ -155,7 +159,7 @@ namespace Zentevo.Rosebud.UI
 				TomTomMenuItem.Enabled = true;
 				TomTomMenuItem.Click += TomTomMenuItem_Click;
 			}
-			if (_mapIntegrations.HasHfrmobileGetMap)
+			if (_mapIntegrations.HasDradarioGetMap)
 			{
 				MapIntegrationMenuButton.Visible = true;
 				HfrmobileMenuItem.Enabled = true;
@@ -789,20 +793,20 @@ namespace Zentevo.Rosebud.UI
 			if (CalculationMode == GpsCoordinateType.A)
 			{				
 				SetValuesToA();
-				_degreesDecimalMinutes = GpsConverter.GetDegreesDecimalMinutes(_degreesMinutesSeconds);
-				_decimalDegrees = GpsConverter.GetDecimalDegrees(_degreesMinutesSeconds);
+				_degreesDecimalMinutes = GpsConverter.GetB(_degreesMinutesSeconds);
+				_decimalDegrees = GpsConverter.GetC(_degreesMinutesSeconds);
 			}
 			else if (CalculationMode == GpsCoordinateType.B)
 			{
 				SetValuesToB();
-				_degreesMinutesSeconds = GpsConverter.GetDegreesMinutesSeconds(_degreesDecimalMinutes);
-				_decimalDegrees = GpsConverter.GetDecimalDegrees(_degreesDecimalMinutes);
+				_degreesMinutesSeconds = GpsConverter.GetA(_degreesDecimalMinutes);
+				_decimalDegrees = GpsConverter.GetC(_degreesDecimalMinutes);
 			}
 			else if (CalculationMode == GpsCoordinateType.C)
 			{
 				SetValuesToC();
-				_degreesMinutesSeconds = GpsConverter.GetDegreesMinutesSeconds(_decimalDegrees);
-				_degreesDecimalMinutes = GpsConverter.GetDegreesDecimalMinutes(_decimalDegrees);
+				_degreesMinutesSeconds = GpsConverter.GetA(_decimalDegrees);
+				_degreesDecimalMinutes = GpsConverter.GetB(_decimalDegrees);
 			}
 
 			// Passing the mode skips rewriting the group being typed into, so its partial text is
@@ -954,7 +958,7 @@ namespace Zentevo.Rosebud.UI
 		{
 			// Degrees, whole minutes and hundredths are joined as text before parsing, so "48",
 			// "07" and "50" give 480750.
-			if (_degreesDecimalMinutes.IsValid()) _mapIntegrations.OpenHfrmobileGetMap(
+			if (_degreesDecimalMinutes.IsValid()) _mapIntegrations.OpenDradarioGetMap(
 				Convert.ToInt32(_degreesDecimalMinutes.LatitudeDegrees + _degreesDecimalMinutes.LatitudeMinutes + _degreesDecimalMinutes.LatitudeHMinutes),
 				Convert.ToInt32(_degreesDecimalMinutes.LongitudeDegrees + _degreesDecimalMinutes.LongitudeMinutes + _degreesDecimalMinutes.LongitudeHMinutes));
 		}

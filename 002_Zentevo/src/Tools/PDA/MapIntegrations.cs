@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using Zentevo.Tools.GPS;
 using Zentevo.Tools.PDA;
 using Zentevo.Tools.TTN;
+using Zentevo.WindowsCE.Win32;
 
 namespace Zentevo.Tools.PDA
 {
@@ -36,10 +37,10 @@ namespace Zentevo.Tools.PDA
         {
             _manufacturer = manufacturer;
             _appname = appname;
-            InitializeTomTomNavigator(QRegistry.QMode.HKCU);
-            InitializeTomTomNavigator(QRegistry.QMode.HKCM);
-            InitializeDradarioGetMap(QRegistry.QMode.HKCU);
-            InitializeDradarioGetMap(QRegistry.QMode.HKCM);
+            InitializeTomTomNavigator(RegistryHiveKey.CurrentUser);
+            InitializeTomTomNavigator(RegistryHiveKey.LocalMachine);
+            InitializeDradarioGetMap(RegistryHiveKey.CurrentUser);
+            InitializeDradarioGetMap(RegistryHiveKey.LocalMachine);
         }
 
         #endregion
@@ -52,10 +53,10 @@ namespace Zentevo.Tools.PDA
             get { return _ttnMapDirectory != string.Empty; }
         }
 
-        void InitializeTomTomNavigator(QRegistry.QMode mode)
+        void InitializeTomTomNavigator(RegistryHiveKey mode)
         {
-            QRegistry reg = new QRegistry(_manufacturer, _appname);
-            reg.Mode = mode;
+            Registry reg = new Registry(_manufacturer, _appname);
+            reg.Location = mode;
             reg.Section = "Init.Common";
             reg.Transfer("TTNExecutable", ref _ttnAppFileName, string.Empty);
             reg.Transfer("TTNMapDirectory", ref _ttnMapDirectory, string.Empty);
@@ -78,7 +79,7 @@ namespace Zentevo.Tools.PDA
             poi.WriteSinglePlace(place);
 
             if (_ttnAppFileName != string.Empty)
-                Zentevo4CF.OpenApplication(_ttnAppFileName, string.Empty);
+                System.Diagnostics.Process.Start(_ttnAppFileName, string.Empty);
             else
                 MessageBox.Show("Position gesetzt.", _appname, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
         }
@@ -95,11 +96,11 @@ namespace Zentevo.Tools.PDA
         /// <summary>
         /// With no stored values the defaults are an empty URL, mode 0 and "iexplore.exe".
         /// </summary>
-        void InitializeDradarioGetMap(QRegistry.QMode mode)
+        void InitializeDradarioGetMap(RegistryHiveKey mode)
         {
             
-            QRegistry reg = new QRegistry(_manufacturer, _appname);
-            reg.Mode = mode;
+            Registry reg = new Registry(_manufacturer, _appname);
+            reg.Location = mode;
             reg.Section = "Init.Common";
             reg.Transfer("DradarioGetMapUrl", ref _dradarioGetMapUrl, string.Empty);
             reg.Transfer("DradarioGetMapMode", ref _dradarioGetMapMode, 0);
