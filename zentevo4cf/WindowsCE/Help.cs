@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace Zentevo.WindowsCE
 {
 	/// <summary>
-	/// Opens a help page that ships beside the program with the desktop's viewer. The link is the
-	/// device's shortcut to the page, which the desktop does not use.
+	/// Opens a help page that ships beside the program with the desktop's viewer (xdg-open). The
+	/// link is the device's shortcut to the page, which the desktop does not use.
 	/// </summary>
 	public class Help
 	{
@@ -26,7 +26,7 @@ namespace Zentevo.WindowsCE
 			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _page);
 			try
 			{
-				Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+				Process.Start(new ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false });
 			}
 			catch (Win32Exception e)
 			{

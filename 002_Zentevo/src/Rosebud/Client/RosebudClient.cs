@@ -50,7 +50,7 @@ namespace Zentevo.Rosebud.Client
 			if (profile == null)
 				profile = Array.IndexOf(AllProfiles, _lastProfile) >= 0 ? _lastProfile : FirstProfile();
 			_profile = profile;
-			_fileName = Path.Combine(_profileDirectory, profile + ".xml");
+			_fileName = Path.Combine(ProfileDirectory, profile + ".xml");
 			ArrayList commands = Load();
 			_lastProfile = profile;
 			Init(RegistryMode.Write);
@@ -78,7 +78,7 @@ namespace Zentevo.Rosebud.Client
 		{
 			get
 			{
-				string[] files = Directory.Exists(_profileDirectory) ? Directory.GetFiles(_profileDirectory, "*.xml") : new string[0];
+				string[] files = Directory.Exists(ProfileDirectory) ? Directory.GetFiles(ProfileDirectory, "*.xml") : new string[0];
 				string[] profiles = new string[files.Length];
 				for (int i = 0; i < files.Length; i++) profiles[i] = Path.GetFileNameWithoutExtension(files[i]);
 				Array.Sort(profiles, StringComparer.OrdinalIgnoreCase);
@@ -94,7 +94,15 @@ namespace Zentevo.Rosebud.Client
 
 		private Command SelectedCommand { get { return _commandsListBox.SelectedItem as Command; } }
 
-		private string SmsLogFileName { get { return Path.Combine(_profileDirectory, _profile + ".log"); } }
+		private string SmsLogFileName { get { return Path.Combine(ProfileDirectory, _profile + ".log"); } }
+
+		/// <summary>
+		/// The folder of the profiles; an empty setting means the program's folder.
+		/// </summary>
+		private string ProfileDirectory
+		{
+			get { return _profileDirectory.Length == 0 ? AppDomain.CurrentDomain.BaseDirectory : _profileDirectory; }
+		}
 
 		public string GetFileName()
 		{
@@ -155,7 +163,7 @@ namespace Zentevo.Rosebud.Client
 			Registry registry = new Registry("ZentevoSoft", "Rosebud");
 			registry.Mode = mode;
 			registry.Section = "Init.Common";
-			registry.Transfer("ProfileDirectory", ref _profileDirectory, AppDomain.CurrentDomain.BaseDirectory);
+			registry.Transfer("ProfileDirectory", ref _profileDirectory, string.Empty);
 			registry.Section = "Init.Settings";
 			registry.Transfer("AskBeforeClose", ref _askBeforeClose, false);
 			registry.Transfer("LastProfile", ref _lastProfile, string.Empty);
@@ -165,7 +173,7 @@ namespace Zentevo.Rosebud.Client
 		{
 			string[] profiles = AllProfiles;
 			if (profiles.Length == 0)
-				throw new ApplicationException(string.Format("Kein Profil im Ordner '{0}' gefunden.", _profileDirectory));
+				throw new ApplicationException(string.Format("Kein Profil im Ordner '{0}' gefunden.", ProfileDirectory));
 			return profiles[0];
 		}
 
