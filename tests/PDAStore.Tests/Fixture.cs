@@ -70,12 +70,12 @@ public abstract class Fixture : IDisposable
 
 	protected static System.Data.DataRow Category(Store store, string name)
 	{
-		return store.CategoryTable.Select("Name='" + name + "'").Single();
+		return store.CategoryTable.Select("Name='" + Store.ExcapeForQuery(name) + "'").Single();
 	}
 
 	protected static System.Data.DataRow Entry(Store store, string category, string name)
 	{
-		return store.EntryTable.Select(string.Format("Name='{0}' AND CategoryID={1}", name, Category(store, category)["ID"])).SingleOrDefault();
+		return store.EntryTable.Select(string.Format("Name='{0}' AND CategoryID={1}", Store.ExcapeForQuery(name), Category(store, category)["ID"])).SingleOrDefault();
 	}
 
 	protected static string[] Names(System.Data.DataTable table)
