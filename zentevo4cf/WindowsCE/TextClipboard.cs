@@ -15,13 +15,13 @@ namespace Zentevo.WindowsCE
 		public static string Get()
 		{
 			IDataObject data = Clipboard.GetDataObject();
-			return data != null && data.GetDataPresent(DataFormats.Text) ? (string) data.GetData(DataFormats.Text) : string.Empty;
+			return data != null && data.GetDataPresent(DataFormats.UnicodeText) ? (string) data.GetData(DataFormats.UnicodeText) : string.Empty;
 		}
 
 		public static bool IsText()
 		{
 			IDataObject data = Clipboard.GetDataObject();
-			return data != null && data.GetDataPresent(DataFormats.Text);
+			return data != null && data.GetDataPresent(DataFormats.UnicodeText);
 		}
 	}
 }
