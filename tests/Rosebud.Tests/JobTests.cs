@@ -169,12 +169,31 @@ public class JobTests : Fixture
 				Ui.Click(form, "HfrmobileMenuItem");
 				Assert.Equal(new[] { "Position gesetzt.", "http://getmap.example/?lat=480750&lon=0162250" }, ui.Messages);
 			}
+
+			Ui.Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 1;
+			TypeAll("LatitudeDegreesB 52", "LatitudeMinutesB 31", "LatitudeHundredthMinutesB 20", "LongitudeDegreesB 013", "LongitudeMinutesB 24", "LongitudeHundredthMinutesB 50");
+			Assert.Equal("52 31 12 013 24 30", Texts("LatitudeDegreesA", "LatitudeMinutesA", "LatitudeSecondsA", "LongitudeDegreesA", "LongitudeMinutesA", "LongitudeSecondsA"));
+			Assert.Equal("52 52000 013 40833", Texts("LatitudeDegreesC", "LatitudeDecimalMinutesC", "LongitudeDegreesC", "LongitudeDecimalMinutesC"));
+
+			Ui.Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 2;
+			TypeAll("LatitudeDegreesC 50", "LatitudeDecimalMinutesC 12345", "LongitudeDegreesC 008", "LongitudeDecimalMinutesC 54321");
+			Assert.Equal("50 07 25 008 32 36", Texts("LatitudeDegreesA", "LatitudeMinutesA", "LatitudeSecondsA", "LongitudeDegreesA", "LongitudeMinutesA", "LongitudeSecondsA"));
+			Assert.Equal("50 07 41 008 32 59", Texts("LatitudeDegreesB", "LatitudeMinutesB", "LatitudeHundredthMinutesB", "LongitudeDegreesB", "LongitudeMinutesB", "LongitudeHundredthMinutesB"));
 			form.Close();
 
 			void Type(string box, string digits)
 			{
 				Ui.Call(Ui.Field<TextBox>(form, box), "OnGotFocus", EventArgs.Empty);
 				foreach (char digit in digits) Ui.Click(form, "ButtonNum" + digit);
+			}
+			// Each input is "box digits", the box named without its TextBox ending.
+			void TypeAll(params string[] inputs)
+			{
+				foreach (string[] input in inputs.Select(i => i.Split(' '))) Type(input[0] + "TextBox", input[1]);
+			}
+			string Texts(params string[] boxes)
+			{
+				return string.Join(" ", boxes.Select(box => Ui.Field<TextBox>(form, box + "TextBox").Text));
 			}
 		});
 		Place place = new Poi(Path.Combine(maps, "Rosebud.ov2")).GetSinglePlace();
