@@ -439,11 +439,7 @@ public class JobTests : Fixture
 	[Fact]
 	public void P14_HelpOpensThePageAndAboutCopiesItsInformation()
 	{
-		string viewerLog = Path.Combine(Folder, "viewer.log");
-		string viewer = Path.Combine(Folder, "xdg-open");
-		File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" >> '" + viewerLog + "'\n");
-		System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
-		Environment.SetEnvironmentVariable("PATH", Folder + ":" + Environment.GetEnvironmentVariable("PATH"));
+		string viewerLog = Viewer.Install(Folder);
 		UiThread.Run(() =>
 		{
 			MainForm main = new MainForm(null);
@@ -472,8 +468,7 @@ public class JobTests : Fixture
 			Assert.Contains("Libraries:\r\n  zentevo4cf.dll 1.0.7.76\r\n  " + new LibraryInfo().ProductInformation, information);
 			Assert.Equal(information + "\r\n", TextClipboard.Get());
 		});
-		for (int i = 0; i < 50 && !File.Exists(viewerLog); i++) System.Threading.Thread.Sleep(100);
-		Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDAStore.htm"), File.ReadAllText(viewerLog).Trim());
+		Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDAStore.htm"), Viewer.Viewed(viewerLog));
 		Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDAStore.htm")));
 	}
 
@@ -532,19 +527,28 @@ public class JobTests : Fixture
 		Store store = LoadStore(MakeStore("layout.pdas"));
 		var keyboard = new Microsoft.WindowsCE.Forms.InputPanel();
 		Rectangle landscape = Rectangle.Empty, portrait = Rectangle.Empty;
+		bool keyboardShownByTheForm = false;
 		int heightWithKeyboard = 0, heightWithout = 0;
-		bool keyboardWhileOpen = false;
 		UiThread.Run(() =>
 		{
+			using (new Ui(Ui.With<EditCategoriesForm>(form =>
+			{
+				keyboardShownByTheForm = keyboard.Enabled;
+				ListBox list = Ui.Field<ListBox>(form, "CategoriesListBox");
+				// A list box keeps to whole rows, so its height is left out.
+				form.ClientSize = new Size(320, 188);
+				landscape = new Rectangle(list.Location, new Size(list.Width, 0));
+				form.ClientSize = new Size(238, 264);
+				portrait = new Rectangle(list.Location, new Size(list.Width, 0));
+				form.Close();
+			})))
+				Dialog.Show(null, new EditCategoriesForm(store, null));
+			Assert.False(keyboard.Enabled);
+
 			using (new Ui(Ui.With<EditInformationForm>(form =>
 			{
 				TextBox description = Ui.Field<TextBox>(form, "DescriptionTextBox");
-				form.ClientSize = new Size(320, 188);
-				landscape = description.Bounds;
-				form.ClientSize = new Size(240, 268);
-				portrait = description.Bounds;
 				Zentevo.WindowsMobile.Forms.InputPanel.Show();
-				keyboardWhileOpen = keyboard.Enabled;
 				heightWithKeyboard = description.Height;
 				Zentevo.WindowsMobile.Forms.InputPanel.Hide();
 				heightWithout = description.Height;
@@ -552,11 +556,10 @@ public class JobTests : Fixture
 			})))
 				Dialog.Show(null, new EditInformationForm(store));
 		});
-		Assert.Equal(new Rectangle(4, 100, 313, 85), landscape);
-		Assert.Equal(new Rectangle(4, 100, 232, 164), portrait);
-		Assert.True(keyboardWhileOpen);
+		Assert.True(keyboardShownByTheForm);
+		Assert.Equal(new Rectangle(4, 28, 313, 0), landscape);
+		Assert.Equal(new Rectangle(4, 28, 232, 0), portrait);
 		Assert.Equal(268 - Zentevo.WindowsMobile.Forms.InputPanelHelper.KeyboardHeight - 100, heightWithKeyboard);
 		Assert.Equal(164, heightWithout);
-		Assert.False(keyboard.Enabled);
 	}
 }

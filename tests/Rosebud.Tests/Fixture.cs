@@ -28,11 +28,7 @@ public abstract class Fixture : IDisposable
 		Outbox = Path.Combine(Folder, "outbox.txt");
 		Environment.SetEnvironmentVariable("SMS_OUTBOX", Outbox);
 
-		ViewerLog = Path.Combine(Folder, "viewer.log");
-		string viewer = Path.Combine(Folder, "xdg-open");
-		File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" >> '" + ViewerLog + "'\n");
-		System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
-		Environment.SetEnvironmentVariable("PATH", Folder + ":" + Environment.GetEnvironmentVariable("PATH"));
+		ViewerLog = Viewer.Install(Folder);
 	}
 
 	public void Dispose()
@@ -56,15 +52,6 @@ public abstract class Fixture : IDisposable
 	{
 		using (RegistryKey key = hive.CreateSubKey(SettingsKey + @"\" + section))
 			key.SetValue(name, value);
-	}
-
-	/// <summary>
-	/// What the viewer was asked to open, once it has been.
-	/// </summary>
-	protected string Viewed()
-	{
-		for (int i = 0; i < 50 && !File.Exists(ViewerLog); i++) System.Threading.Thread.Sleep(100);
-		return File.ReadAllText(ViewerLog).Trim();
 	}
 
 	/// <summary>

@@ -218,7 +218,7 @@ public class JobTests : Fixture
 			string today = DateTime.Now.ToString("yyyy-MM-dd");
 			Assert.Matches("^Datei: .*\r\nAnzahl SMS: 2\r\nErste SMS: " + today + " [0-9:]{8}\r\nLetzte SMS: " + today + " [0-9:]{8}$", host.Client.GetSmsLogInformation());
 			host.Client.ViewSmsLogFile();
-			Assert.Equal(log, Viewed());
+			Assert.Equal(log, Viewer.Viewed(ViewerLog));
 			host.Form.Close();
 			Assert.False(new Host("Zweit").Client.IsSmsLogEnabled);
 		});
@@ -283,7 +283,7 @@ public class JobTests : Fixture
 			}
 			main.Dispose();
 		});
-		Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rosebud.htm"), Viewed());
+		Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rosebud.htm"), Viewer.Viewed(ViewerLog));
 		Assert.StartsWith("Die Software wird im Ist-Zustand ausgeliefert.", information);
 		Assert.Contains("  APP: Rosebud 1.2-RC1-Pro\r\n", information);
 		Assert.Contains("  ID: " + new DeviceId().GetPresetId() + "\r\n  KEY: \r\n", information);

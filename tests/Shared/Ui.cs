@@ -189,3 +189,31 @@ public sealed class Ui : IDisposable
 		}
 	}
 }
+
+/// <summary>
+/// A stand-in for the desktop's viewer (xdg-open) that notes what it is asked to open.
+/// </summary>
+public static class Viewer
+{
+	/// <summary>
+	/// Puts the stand-in into the folder and the folder first on the PATH; returns its log.
+	/// </summary>
+	public static string Install(string folder)
+	{
+		string log = System.IO.Path.Combine(folder, "viewer.log");
+		string viewer = System.IO.Path.Combine(folder, "xdg-open");
+		System.IO.File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+		System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+		Environment.SetEnvironmentVariable("PATH", folder + ":" + Environment.GetEnvironmentVariable("PATH"));
+		return log;
+	}
+
+	/// <summary>
+	/// What the viewer was asked to open, once it has been.
+	/// </summary>
+	public static string Viewed(string log)
+	{
+		for (int i = 0; i < 50 && !System.IO.File.Exists(log); i++) Thread.Sleep(100);
+		return System.IO.File.ReadAllText(log).Trim();
+	}
+}
