@@ -13,12 +13,10 @@ namespace Zentevo.WindowsCE
 	public class Help
 	{
 		private readonly string _page;
-		private readonly string _link;
 
 		public Help(string page, string link)
 		{
 			_page = page;
-			_link = link;
 		}
 
 		public void Open()
