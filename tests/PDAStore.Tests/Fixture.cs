@@ -89,7 +89,8 @@ public abstract class Fixture : IDisposable
 	}
 
 	/// <summary>
-	/// Answers a file dialog with the given path.
+	/// Answers a file dialog with the given path. The dialog has to start in a folder that exists
+	/// (DefaultStoreDirectory): Mono's own start, ~/Desktop, may be missing, and then it refuses.
 	/// </summary>
 	protected static Func<Form, bool> FileDialog(string path)
 	{

@@ -60,6 +60,7 @@ public class JobTests : Fixture
 	public void P2_NewCreatesAnEmptyStoreAndLoadsIt()
 	{
 		string path = Path.Combine(Folder, "fresh.pdas");
+		SetSetting("Init.Common", "DefaultStoreDirectory", Folder);
 		UiThread.Run(() =>
 		{
 			Host host = new Host();
@@ -78,6 +79,7 @@ public class JobTests : Fixture
 	public void P3_LoadFillsCategoriesEntriesAndText()
 	{
 		string path = MakeStore("load.pdas", "Work/Note=hello", "Work/Todo=buy", "Home/Plan=garden");
+		SetSetting("Init.Common", "DefaultStoreDirectory", Folder);
 		UiThread.Run(() =>
 		{
 			Host host = new Host();

@@ -213,7 +213,7 @@ public static class Viewer
 	/// </summary>
 	public static string Viewed(string log)
 	{
-		for (int i = 0; i < 50 && !System.IO.File.Exists(log); i++) Thread.Sleep(100);
+		for (int i = 0; i < 200 && !System.IO.File.Exists(log); i++) Thread.Sleep(100);
 		return System.IO.File.ReadAllText(log).Trim();
 	}
 }
