@@ -251,11 +251,13 @@ public class JobTests : Fixture
 				ListBox list = Ui.Field<ListBox>(form, "CategoriesListBox");
 				Assert.Equal("Work", name.Text);
 				Ui.Click(form, "MenuItemAdd");
-				name.Text = "Home";
+				name.Text = "Rock'n'Roll";
 				Ui.Click(form, "MenuItemAdd");
+				Assert.Equal("Rock'n'Roll", form.SelectedCategoryItem.Name);
 				name.Text = "Office";
 				Ui.Click(form, "MenuItemRename");
 				list.SelectedIndex = list.FindStringExact("Work");
+				name.Text = "Home";
 				Ui.Click(form, "MenuItemDelete");
 				list.SelectedIndex = list.FindStringExact("Office");
 				Ui.Click(form, "MenuItemDelete");
@@ -288,8 +290,9 @@ public class JobTests : Fixture
 				Assert.Null(moveTo.SelectedItem);
 				name.Text = "Todo";
 				Ui.Click(form, "MenuItemAdd");
-				name.Text = "Plan";
+				name.Text = "Plan's";
 				Ui.Click(form, "MenuItemAdd");
+				Assert.Equal("Plan's", form.SelectedEntryItem.Name);
 				name.Text = "Idea";
 				Ui.Click(form, "MenuItemRename");
 				moveTo.SelectedIndex = moveTo.FindStringExact("Home");

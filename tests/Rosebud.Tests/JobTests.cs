@@ -177,7 +177,7 @@ public class JobTests : Fixture
 
 			Ui.Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 2;
 			TypeAll("LatitudeDegreesC 50", "LatitudeDecimalMinutesC 12345", "LongitudeDegreesC 008", "LongitudeDecimalMinutesC 54321");
-			Assert.Equal("50 07 25 008 32 36", Texts("LatitudeDegreesA", "LatitudeMinutesA", "LatitudeSecondsA", "LongitudeDegreesA", "LongitudeMinutesA", "LongitudeSecondsA"));
+			Assert.Equal("50 07 24 008 32 35", Texts("LatitudeDegreesA", "LatitudeMinutesA", "LatitudeSecondsA", "LongitudeDegreesA", "LongitudeMinutesA", "LongitudeSecondsA"));
 			Assert.Equal("50 07 41 008 32 59", Texts("LatitudeDegreesB", "LatitudeMinutesB", "LatitudeHundredthMinutesB", "LongitudeDegreesB", "LongitudeMinutesB", "LongitudeHundredthMinutesB"));
 			form.Close();
 

@@ -42,6 +42,9 @@ public class RulesTests : Fixture
 		Assert.Equal(new[] { "48", "30", "00", "016", "15", "00" }, new[] { fromC.LatitudeDegrees, fromC.LatitudeMinutes, fromC.LatitudeHMinutes, fromC.LongitudeDegrees, fromC.LongitudeMinutes, fromC.LongitudeHMinutes });
 		A fromCA = GPSCalc.GetA(c);
 		Assert.Equal(new[] { "30", "00", "15", "00" }, new[] { fromCA.LatitudeMinutes, fromCA.LatitudeSeconds, fromCA.LongitudeMinutes, fromCA.LongitudeSeconds });
+		A whole = GPSCalc.GetA(new C { LatitudeDegrees = "49", LatitudeDecimalMinutes = "99999", LongitudeDegrees = "050", LongitudeDecimalMinutes = "12345" });
+		Assert.Equal(new[] { "59", "59", "07", "24" }, new[] { whole.LatitudeMinutes, whole.LatitudeSeconds, whole.LongitudeMinutes, whole.LongitudeSeconds });
+		Assert.True(whole.IsValid());
 		Assert.False(GPSCalc.GetB(new C()).IsValid());
 	}
 

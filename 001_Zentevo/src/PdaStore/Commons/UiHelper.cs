@@ -47,11 +47,11 @@ namespace Zentevo.PdaStore.Commons
 		}
 
 		/// <summary>
-		/// Single quotes would end the quoted literal in the Select filter, so they are swapped for
-		/// double quotes. This means a name that contains ' is looked up with " in its place.
+		/// Single quotes would end the quoted literal in the Select filter, so they are escaped as
+		/// the store escapes them in its own lookups.
 		/// </summary>
 		private static string ReplaceQuotes(string s) {
-			return s.Replace("'", "\"");
+			return Data.Store.ExcapeForQuery(s);
 		}
 
 	}

@@ -332,7 +332,7 @@ namespace Zentevo.PdaStore.UI
 			if (_store.DeleteCategory(this.SelectedCategory))
 				FillCategoryListBox();
 			else
-				CategoryAlreadyUsedMsgBox(this.CategoryNameTextBox.Text);
+				CategoryAlreadyUsedMsgBox(this.SelectedCategoryItem.Name);
 		}
 		
 		private void MenuItemClose_Click(object sender, EventArgs e)

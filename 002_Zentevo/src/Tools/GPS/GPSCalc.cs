@@ -120,13 +120,12 @@ namespace Zentevo.Tools.GPS
             // The empty string literal has no effect. The parse is the same as in GetB(C).
             double tmp = Convert.ToDouble("0" + p + "" + c.LatitudeDecimalMinutes) * 60;
             a.LatitudeMinutes = Convert.ToInt32(Math.Floor(tmp)).ToString("d2");
-            // Seconds are rounded up, not rounded to nearest. For example 0.0001 of a minute
-            // becomes 1 second, and a fraction just under 1 becomes 60.
-            a.LatitudeSeconds = Convert.ToInt32(Math.Ceiling((tmp - Math.Floor(tmp)) * 60)).ToString("d2");
+            // Whole seconds are taken as the minutes are (rounded down), so they stay within 0-59.
+            a.LatitudeSeconds = Convert.ToInt32(Math.Floor((tmp - Math.Floor(tmp)) * 60)).ToString("d2");
             a.LongitudeDegrees = c.LongitudeDegrees;
             tmp = Convert.ToDouble("0" + p + "" + c.LongitudeDecimalMinutes) * 60;
             a.LongitudeMinutes = Convert.ToInt32(Math.Floor(tmp)).ToString("d2");
-            a.LongitudeSeconds = Convert.ToInt32(Math.Ceiling((tmp - Math.Floor(tmp)) * 60)).ToString("d2");
+            a.LongitudeSeconds = Convert.ToInt32(Math.Floor((tmp - Math.Floor(tmp)) * 60)).ToString("d2");
 
             return a;
         }
