@@ -9,7 +9,7 @@ namespace Microsoft.WindowsCE.Forms
 	/// The device's soft keyboard (input panel). A device has one keyboard, so the state and the
 	/// change notification are shared by every instance.
 	/// </summary>
-	public class InputPanel
+	public class InputPanel : System.ComponentModel.Component
 	{
 		private static bool _enabled;
 		private static EventHandler _enabledChanged;

@@ -87,6 +87,7 @@ namespace Zentevo.PdaStore.UI
 			// A new delegate for the same target and method compares equal, so this removes the
 			// handler added in InitializeInputPanel.
 			_inputPanel.EnabledChanged -= new EventHandler(InputPanel_EnabledChanged);
+			_inputPanel.Dispose();
 			_editMenu.Dispose();
 
 			base.Dispose(disposing);

@@ -88,6 +88,7 @@ namespace Zentevo.PdaStore.UI
 		protected override void Dispose(bool disposing)
 		{
 			_inputPanel.EnabledChanged -= new EventHandler(InputPanel_EnabledChanged);
+			_inputPanel.Dispose();
 			_editMenu.Dispose();
 			
 			base.Dispose(disposing);

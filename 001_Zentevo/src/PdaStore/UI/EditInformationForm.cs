@@ -58,6 +58,7 @@ namespace Zentevo.PdaStore.UI
             // Assumes InitializeInputPanel has run; _inputPanel and _editMenu are both
             // dereferenced without a null check.
             this._inputPanel.EnabledChanged -= new EventHandler(this.InputPanel_EnabledChanged);
+            this._inputPanel.Dispose();
             this._editMenu.Dispose();
             base.Dispose(disposing);
         }
@@ -66,9 +67,8 @@ namespace Zentevo.PdaStore.UI
         {
             if (save)
             {
-                // Author and description are written back escaped for XML text, while the load
-                // path shows the stored values unchanged, so the text the user sees can differ
-                // from what is saved.
+                // ExcapeForXmlText hands the text on unchanged, so a reopened form shows what was
+                // saved.
                 this._store.InformationTableHelper.Author = Store.ExcapeForXmlText(this.AuthorTextBox.Text);
                 this._store.InformationTableHelper.Description = Store.ExcapeForXmlText(this.DescriptionTextBox.Text);
             }

@@ -98,6 +98,7 @@ namespace Zentevo.PdaStore.UI {
             // Unhooks the handler that was hooked up in InitializeInputPanel; this assumes
             // Initialize has run, since _inputPanel and _editMenu are created there.
             _inputPanel.EnabledChanged -= InputPanel_EnabledChanged;
+            _inputPanel.Dispose();
             _editMenu.Dispose();
             base.Dispose(disposing);
         }
