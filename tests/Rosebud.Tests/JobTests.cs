@@ -321,23 +321,23 @@ public class JobTests : Fixture
 	{
 		string ov2 = Path.Combine(Folder, "places.ov2");
 		Poi poi = new Poi(ov2);
-		poi.WriteSinglePlace(new Place { latitude = 4812500, longitude = 1637500, name = "Home" });
+		poi.WriteSinglePlace(new Place { latitude = 4812500, longitude = 1637500, name = "Köln" });
 		Assert.True(Poi.Validate(ov2));
-		Assert.Equal("Home", poi.GetSinglePlace().name);
+		Assert.Equal("Köln", poi.GetSinglePlace().name);
 		Assert.Equal(4812500, poi.GetFirstPlace().latitude);
 		string dumped = null;
 		poi.Dump(line => dumped = line);
-		Assert.Equal("SIMPLE; 4812500; 1637500; Home", dumped);
+		Assert.Equal("SIMPLE; 4812500; 1637500; Köln", dumped);
 
 		string intermediate = Path.Combine(Folder, "places.txt");
 		Poi.DumpIntermediateFile(ov2, intermediate);
-		Assert.Equal("Home\t4812500\t1637500", File.ReadAllLines(intermediate)[1]);
+		Assert.Equal("Köln\t4812500\t1637500", File.ReadAllLines(intermediate, System.Text.Encoding.Default)[1]);
 		File.AppendAllText(intermediate, "\n# comment\n5000000\t1000000\n");
 		string copy = Path.Combine(Folder, "copy.ov2");
 		Poi.FromIntermediateFile(intermediate, copy);
 		var lines = new System.Collections.Generic.List<string>();
 		new Poi(copy).Dump(lines.Add);
-		Assert.Equal(new[] { "SIMPLE; 4812500; 1637500; Home", "SIMPLE; 5000000; 1000000; " }, lines);
+		Assert.Equal(new[] { "SIMPLE; 4812500; 1637500; Köln", "SIMPLE; 5000000; 1000000; " }, lines);
 
 		string empty = Path.Combine(Folder, "empty.ov2");
 		File.WriteAllBytes(empty, new byte[0]);

@@ -363,6 +363,7 @@ namespace Zentevo.Rosebud.Ppc
 			// The menu text is used as the profile name, so entries must keep the exact profile
 			// strings.
 			SetProfile(((MenuItem)sender).Text);
+			SetInfoText();
 		}
 
 		private void menuItemExit_Click(object sender, System.EventArgs e)
@@ -441,6 +442,7 @@ namespace Zentevo.Rosebud.Ppc
 			EnableControls(false,null);
 			MessageBox.Show(_client.GetSmsLogInformation(),"SMSLog");
 			EnableControls(true,null);
+			SetInfoText();
 		}
 
 		private void menuItemProfileInfo_Click(object sender, System.EventArgs e)

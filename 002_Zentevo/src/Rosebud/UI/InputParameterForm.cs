@@ -125,7 +125,7 @@ namespace Zentevo.Rosebud.UI
 			// The scrollbar shows only when the panel is taller than the form height minus 10.
 			MainVerticalScrollbar.Visible = MainPanel.Height > this.Height - 10;
 			if (MainVerticalScrollbar.Visible)
-				MainVerticalScrollbar.Maximum = this.Height - MainPanel.Height;
+				MainVerticalScrollbar.Maximum = MainPanel.Height - this.Height;
 		}
 		#endregion
 	}

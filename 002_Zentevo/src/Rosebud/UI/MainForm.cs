@@ -347,6 +347,7 @@ namespace Zentevo.Rosebud.UI
 		{
 			// The menu item text is used directly as the profile name.
 			SetProfile(((MenuItem)sender).Text);
+			SetInformationText();
 		}
 		private void ExitMenuItem_Click(object sender,EventArgs e)
 		{
@@ -391,6 +392,7 @@ namespace Zentevo.Rosebud.UI
 			EnableControls(false,null);
 			MessageBox.Show(_client.GetSmsLogInformation(),"SMSLog");
 			EnableControls(true,null);
+			SetInformationText();
 		}
 		private void OpenSmsLogFileMenuItem_Click(object sender,EventArgs e)
 		{

@@ -74,6 +74,10 @@ namespace Zentevo.Tools.Excel
 
 		~TsvLog()
 		{
+			// The streams may be finalized before this object and close themselves, so only the
+			// flag is set here.
+			_reader=null;
+			_writer=null;
 			Dispose();
 		}
 
@@ -92,7 +96,7 @@ namespace Zentevo.Tools.Excel
 
 		public void Add(string line)
 		{
-			if(_reader!=null)
+			if(_writer==null)
 				throw new Exception("Add method cannot be called in analyze mode!");
 			_writer.WriteLine(line);
 		}

@@ -104,10 +104,8 @@ namespace Zentevo.Tools.TTN
             // length 20 leaves 7 bytes of text.
             int textlength = length - 1 - 4 - 4 - 4;
             byte[] data = _read_Bytes(reader, textlength);
-            StringBuilder sb = new StringBuilder();
-            foreach(byte b in data)
-                if (b != 0x00) sb.Append((char)b);
-            place.name = sb.ToString();
+            // The text is decoded as _write_RecordType_Simple encodes it, and its NUL bytes dropped.
+            place.name = Encoding.Default.GetString(data).Replace("\0", string.Empty);
             return place;
         }
 
@@ -162,14 +160,19 @@ namespace Zentevo.Tools.TTN
 
             Place place;
 
-            RecordType type = (RecordType)reader.ReadByte();
-            if (type == RecordType.Simple)
-                place = _read_RecordType_Simple(reader);
-            else
-                place = new Place();
-
-            reader.Close();
-            stream.Close();
+            try
+            {
+                RecordType type = (RecordType)reader.ReadByte();
+                if (type == RecordType.Simple)
+                    place = _read_RecordType_Simple(reader);
+                else
+                    place = new Place();
+            }
+            finally
+            {
+                reader.Close();
+                stream.Close();
+            }
 
             return place;
         }
@@ -187,34 +190,40 @@ namespace Zentevo.Tools.TTN
             // unknown type aborts.
             Place place = new Place();
 
-            while(reader.BaseStream.Position < reader.BaseStream.Length)
+            try
             {
-                RecordType type = (RecordType) reader.ReadByte();
-	            switch(type)
+                while(reader.BaseStream.Position < reader.BaseStream.Length)
                 {
-                    case RecordType.Deleted:
-                        _read_RecordType_Deleted(reader);
-                        break;
+                    RecordType type = (RecordType) reader.ReadByte();
+                    switch(type)
+                    {
+                        case RecordType.Deleted:
+                            _read_RecordType_Deleted(reader);
+                            break;
 
-                    case RecordType.Skipper:
-                        _read_RecordType_Skipper(reader);
-                        break;
+                        case RecordType.Skipper:
+                            _read_RecordType_Skipper(reader);
+                            break;
 
-                    case RecordType.Simple:
-                        place = _read_RecordType_Simple(reader);
-                        break;
+                        case RecordType.Simple:
+                            place = _read_RecordType_Simple(reader);
+                            break;
 
-                    case RecordType.Extended:
-                        _read_RecordType_Extended(reader);
-                        break;
+                        case RecordType.Extended:
+                            _read_RecordType_Extended(reader);
+                            break;
 
-                    default:
-                        throw new Exception(string.Format("Unknown record type {0}", type));
+                        default:
+                            throw new Exception(string.Format("Unknown record type {0}", type));
+                    }
+                    if (place.IsEmpty == false) break;
                 }
-                if (place.IsEmpty == false) break;
             }
-            reader.Close();
-            stream.Close();
+            finally
+            {
+                reader.Close();
+                stream.Close();
+            }
 
             return place;
         }
@@ -250,37 +259,43 @@ namespace Zentevo.Tools.TTN
             BinaryReader reader = new BinaryReader(stream);
             Place place;
             
-            while(reader.BaseStream.Position < reader.BaseStream.Length)
+            try
             {
-                RecordType type = (RecordType) reader.ReadByte();
-                switch(type)
+                while(reader.BaseStream.Position < reader.BaseStream.Length)
                 {
-                    case RecordType.Deleted:
-                        _read_RecordType_Deleted(reader);
-                        dumpMethod("DELETED");
-                        break;
+                    RecordType type = (RecordType) reader.ReadByte();
+                    switch(type)
+                    {
+                        case RecordType.Deleted:
+                            _read_RecordType_Deleted(reader);
+                            dumpMethod("DELETED");
+                            break;
 
-                    case RecordType.Skipper:
-                        Place[] places = _read_RecordType_Skipper(reader);
-                        dumpMethod(string.Format("SKIPPER; {0}; {1}; {2}; {3}", places[0].latitude, places[0].longitude, places[1].latitude, places[1].longitude));
-                        break;
+                        case RecordType.Skipper:
+                            Place[] places = _read_RecordType_Skipper(reader);
+                            dumpMethod(string.Format("SKIPPER; {0}; {1}; {2}; {3}", places[0].latitude, places[0].longitude, places[1].latitude, places[1].longitude));
+                            break;
 
-                    case RecordType.Simple:
-                        place = _read_RecordType_Simple(reader);
-                        dumpMethod(string.Format("SIMPLE; {0}; {1}; {2}", place.latitude, place.longitude, place.name));
-                        break;
+                        case RecordType.Simple:
+                            place = _read_RecordType_Simple(reader);
+                            dumpMethod(string.Format("SIMPLE; {0}; {1}; {2}", place.latitude, place.longitude, place.name));
+                            break;
 
-                    case RecordType.Extended:
-                        place = _read_RecordType_Extended(reader);
-                        dumpMethod(string.Format("EXTENDED; {0}; {1}; {2}", place.latitude, place.longitude, place.name));
-                        break;
+                        case RecordType.Extended:
+                            place = _read_RecordType_Extended(reader);
+                            dumpMethod(string.Format("EXTENDED; {0}; {1}; {2}", place.latitude, place.longitude, place.name));
+                            break;
 
-                    default:
-                        throw new Exception(string.Format("Unknown record type {0}", type));
+                        default:
+                            throw new Exception(string.Format("Unknown record type {0}", type));
+                    }
                 }
             }
-            reader.Close();
-            stream.Close();
+            finally
+            {
+                reader.Close();
+                stream.Close();
+            }
         }
 
         public static void DumpIntermediateFile(string srcFileName, string intFileName)
@@ -292,57 +307,74 @@ namespace Zentevo.Tools.TTN
             // Comment header line. Intermediate.ReadPlace skips it because it starts with '#'.
             output.WriteLine("# Intermediate poi file created by " + typeof(Poi).ToString() + " - www.vendor.example");
             
-            while(reader.BaseStream.Position < reader.BaseStream.Length)
+            try
             {
-                RecordType type = (RecordType) reader.ReadByte();
-                switch(type)
+                while(reader.BaseStream.Position < reader.BaseStream.Length)
                 {
-                    case RecordType.Deleted:
-                        _read_RecordType_Deleted(reader);
-                        break;
+                    RecordType type = (RecordType) reader.ReadByte();
+                    switch(type)
+                    {
+                        case RecordType.Deleted:
+                            _read_RecordType_Deleted(reader);
+                            break;
 
-                    case RecordType.Skipper:
-                        _read_RecordType_Skipper(reader);
-                        break;
+                        case RecordType.Skipper:
+                            _read_RecordType_Skipper(reader);
+                            break;
 
-                    case RecordType.Simple:
-                        place = _read_RecordType_Simple(reader);
-                        // The output order is name, latitude, longitude, which is the 3-field form
-                        // ReadPlace parses.
-                        output.WriteLine(place.name + "\t" + place.latitude.ToString() + "\t" + place.longitude.ToString());
-                        break;
+                        case RecordType.Simple:
+                            place = _read_RecordType_Simple(reader);
+                            // The output order is name, latitude, longitude, which is the 3-field form
+                            // ReadPlace parses.
+                            output.WriteLine(place.name + "\t" + place.latitude.ToString() + "\t" + place.longitude.ToString());
+                            break;
 
-                    case RecordType.Extended:
-                        place = _read_RecordType_Extended(reader);
-                        // Extended records are written with the combined "NAME=...;ID=..." string
-                        // as the name. When read back, they become simple records.
-                        output.WriteLine(place.name + "\t" + place.latitude.ToString() + "\t" + place.longitude.ToString());
-                        break;
+                        case RecordType.Extended:
+                            place = _read_RecordType_Extended(reader);
+                            // Extended records are written with the combined "NAME=...;ID=..." string
+                            // as the name. When read back, they become simple records.
+                            output.WriteLine(place.name + "\t" + place.latitude.ToString() + "\t" + place.longitude.ToString());
+                            break;
 
-                    default:
-                        throw new Exception(string.Format("Unknown record type {0}", type));
+                        default:
+                            throw new Exception(string.Format("Unknown record type {0}", type));
+                    }
                 }
+                output.Flush();
             }
-            output.Flush();
-            output.Close();
-            reader.Close();
-            stream.Close();
+            finally
+            {
+                output.Close();
+                reader.Close();
+                stream.Close();
+            }
         }
 
         public static void FromIntermediateFile(string intFileName, string dstFileName)
         {
             Intermediate intermediate = new Intermediate(intFileName);
-            // CreateNew throws if the destination already exists, so existing files are never
-            // overwritten.
-            FileStream stream = new FileStream(dstFileName, FileMode.CreateNew, FileAccess.Write, FileShare.Read);
-            BinaryWriter writer = new BinaryWriter(stream);
+            try
+            {
+                // CreateNew throws if the destination already exists, so existing files are never
+                // overwritten.
+                FileStream stream = new FileStream(dstFileName, FileMode.CreateNew, FileAccess.Write, FileShare.Read);
+                BinaryWriter writer = new BinaryWriter(stream);
 
-            while(intermediate.ReadPlace())
-                _write_RecordType_Simple(writer, intermediate.Place);
-
-            writer.Close();
-            stream.Close();
-            intermediate.Close();
+                try
+                {
+                    while(intermediate.ReadPlace())
+                        _write_RecordType_Simple(writer, intermediate.Place);
+                }
+                finally
+                {
+                    writer.Close();
+                    stream.Close();
+                }
+            }
+            finally
+            {
+                intermediate.Close();
+            }
         }
 
         #endregion
