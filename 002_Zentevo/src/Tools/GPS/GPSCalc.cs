@@ -10,7 +10,7 @@ namespace Zentevo.Tools.GPS
     {
         #region general
 
-        private static char p // decimal separator
+        private static char DecimalSeparator
         {
             get
             {
@@ -89,14 +89,14 @@ namespace Zentevo.Tools.GPS
             b.LatitudeDegrees = c.LatitudeDegrees;
             // The C fraction is read as a fraction of a degree and scaled to minutes. For example
             // "50000" gives 0.5 * 60 = 30, formatted as "30.00".
-            double tmp = Convert.ToDouble("0" + p + c.LatitudeDecimalMinutes) * 60;
+            double tmp = Convert.ToDouble("0" + DecimalSeparator + c.LatitudeDecimalMinutes) * 60;
             string LatitudeMinutesPool = tmp.ToString("00.00");
             // The fixed offsets assume the "00.00" pattern gives exactly five characters with the
             // separator at index 2. A value of 100 or more would shift the digits.
             b.LatitudeMinutes = LatitudeMinutesPool.Substring(0, 2);
             b.LatitudeHMinutes = LatitudeMinutesPool.Substring(3, 2);
             b.LongitudeDegrees = c.LongitudeDegrees;
-            tmp = Convert.ToDouble("0" + p + c.LongitudeDecimalMinutes) * 60;
+            tmp = Convert.ToDouble("0" + DecimalSeparator + c.LongitudeDecimalMinutes) * 60;
             string LongitudeMinutesPool = tmp.ToString("00.00");
             b.LongitudeMinutes = LongitudeMinutesPool.Substring(0, 2);
             b.LongitudeHMinutes = LongitudeMinutesPool.Substring(3, 2);
@@ -117,13 +117,12 @@ namespace Zentevo.Tools.GPS
                 return a;
 
             a.LatitudeDegrees = c.LatitudeDegrees;
-            // The empty string literal has no effect. The parse is the same as in GetB(C).
-            double tmp = Convert.ToDouble("0" + p + "" + c.LatitudeDecimalMinutes) * 60;
+            double tmp = Convert.ToDouble("0" + DecimalSeparator + c.LatitudeDecimalMinutes) * 60;
             a.LatitudeMinutes = Convert.ToInt32(Math.Floor(tmp)).ToString("d2");
             // Whole seconds are taken as the minutes are (rounded down), so they stay within 0-59.
             a.LatitudeSeconds = Convert.ToInt32(Math.Floor((tmp - Math.Floor(tmp)) * 60)).ToString("d2");
             a.LongitudeDegrees = c.LongitudeDegrees;
-            tmp = Convert.ToDouble("0" + p + "" + c.LongitudeDecimalMinutes) * 60;
+            tmp = Convert.ToDouble("0" + DecimalSeparator + c.LongitudeDecimalMinutes) * 60;
             a.LongitudeMinutes = Convert.ToInt32(Math.Floor(tmp)).ToString("d2");
             a.LongitudeSeconds = Convert.ToInt32(Math.Floor((tmp - Math.Floor(tmp)) * 60)).ToString("d2");
 
@@ -196,11 +195,11 @@ namespace Zentevo.Tools.GPS
             // Removing "0" plus the separator leaves only the fraction digits. The five zeros pad
             // short results so the 5-character Substring cannot fail. For example 0.5 becomes "5"
             // and then "50000".
-            string DecimalPool = tmp.ToString().Replace("0" + p, "") + "00000";
+            string DecimalPool = tmp.ToString().Replace("0" + DecimalSeparator, "") + "00000";
             c.LatitudeDecimalMinutes = DecimalPool.Substring(0, 5);
             c.LongitudeDegrees = a.LongitudeDegrees;
             tmp = Convert.ToDouble(a.LongitudeSeconds) / 60 / 60 + Convert.ToDouble(a.LongitudeMinutes) / 60;
-            DecimalPool = tmp.ToString().Replace("0" + p, "") + "00000";
+            DecimalPool = tmp.ToString().Replace("0" + DecimalSeparator, "") + "00000";
             c.LongitudeDecimalMinutes = DecimalPool.Substring(0, 5);
 
             return c;
@@ -222,11 +221,11 @@ namespace Zentevo.Tools.GPS
             // Hundredths of a minute are divided by 100 and by 60, and whole minutes by 60, to
             // give the degree fraction.
             double tmp = Convert.ToDouble(b.LatitudeHMinutes) / 60 / 100 + Convert.ToDouble(b.LatitudeMinutes) / 60;
-            string DecimalPool = tmp.ToString().Replace("0" + p, "") + "00000";
+            string DecimalPool = tmp.ToString().Replace("0" + DecimalSeparator, "") + "00000";
             c.LatitudeDecimalMinutes = DecimalPool.Substring(0, 5);
             c.LongitudeDegrees = b.LongitudeDegrees;
             tmp = Convert.ToDouble(b.LongitudeHMinutes) / 60 / 100 + Convert.ToDouble(b.LongitudeMinutes) / 60;
-            DecimalPool = tmp.ToString().Replace("0" + p, "") + "00000";
+            DecimalPool = tmp.ToString().Replace("0" + DecimalSeparator, "") + "00000";
             c.LongitudeDecimalMinutes = DecimalPool.Substring(0, 5);
 
             return c;
