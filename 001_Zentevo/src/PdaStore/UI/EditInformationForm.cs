@@ -112,7 +112,7 @@ namespace Zentevo.PdaStore.UI
         }
         #endregion
 
-        #region Code conseill√© par le designer.
+        #region Code conseillé par le designer.
         private void InitializeComponent()
         {
             this.StoreFormatVersionLabel = new System.Windows.Forms.Label();
@@ -219,7 +219,7 @@ namespace Zentevo.PdaStore.UI
         }
         #endregion
 
-        #region Gestionnaires d'√©v√®nements.
+        #region Gestionnaires d'évènements.
         #region Form.
         /// <summary>
         /// Runs on every close, including the title-bar button, so any DialogResult other than
