@@ -330,7 +330,7 @@ namespace Zentevo.PdaStore.Data
 		public ArrayList Search(DataRow category, string text, bool ignoreCase, bool searchTitle, bool searchContent)
 		{
 		    var filterString = category != null
-		        ? string.Format("{0}='{1}'", Column.CategoryId, category["ID"])
+		        ? string.Format("{0}='{1}'", Column.CategoryId, category[Column.Id])
 		        : string.Empty;
             var rows = _entryTable.Select(filterString);
             var list = new ArrayList();

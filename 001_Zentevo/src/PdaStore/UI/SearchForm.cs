@@ -56,8 +56,7 @@ namespace Zentevo.PdaStore.UI {
         public Item SelectedEntryItem {
             get {
                 DataRow row = SelectedEntry;
-                // Reads SelectedEntry a second time, which runs the ID lookup again.
-                return row != null ? new Item(SelectedEntry) : null;
+                return row != null ? new Item(row) : null;
             }
         }
 

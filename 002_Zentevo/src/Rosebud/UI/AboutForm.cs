@@ -26,7 +26,7 @@ namespace Zentevo.Rosebud.UI {
         }
 
         public AboutForm() {
-            InitializeTool init = new InitializeTool(Initalize);
+            new InitializeTool(Initalize);
         }
 
         protected override void OnResize(EventArgs e) {
